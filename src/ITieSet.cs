@@ -1,0 +1,7 @@
+public interface ITieSet
+{
+    /// <summary>
+    /// A method rather than a property, so callers cannot read the tie state back.
+    /// </summary>
+    void SetTie(bool tie);
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using Zenject;
+
+public class MetronomeForRecorder
+{
+}
