@@ -39,7 +39,7 @@ public class AddNotesOnEmptySpaces : MonoBehaviour
 
         // Writes only into free space; a note of length 1 that would overlap an existing chord is
         // dropped.
-        if (block.WillOverlapWithCurrentChords(timeDivision, duration: 1))
+        if (block.WillOverlapWithCurrentChords(timeDivision, length: 1))
         {
             return;
         }

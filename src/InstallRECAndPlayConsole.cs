@@ -12,5 +12,6 @@ public class InstallRECAndPlayConsole : MonoInstaller
         var console = GetComponent<PlayAndRecordConsole>();
         Container.Bind<Staff>().FromInstance(console.baseStaff);
         Container.Bind<StaffCursorHandler>().FromInstance(console.cursorHandler);
+        Container.Bind<Metronome>().FromComponentSibling();
     }
 }

@@ -9,7 +9,8 @@ public class InstallSide : MonoInstaller
     {
         // Passing true also finds components on inactive objects.
         Container.Bind<Staff>().FromComponentInHierarchy(true);
-        Container.Bind<DigitalInstrument>().FromComponentInHierarchy(true);
+        Container.Bind<IDigitalInstrument>().FromComponentInHierarchy(true);
+        Container.Bind<Visualization.VisualStaff.VisualStaff>().FromComponentInHierarchy(true);
         // The cast throws during install if cursorGetter does not implement IStaffCursorGetter.
         Container.Bind<IStaffCursorGetter>().FromInstance((IStaffCursorGetter)cursorGetter);
     }

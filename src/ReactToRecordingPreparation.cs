@@ -8,12 +8,12 @@ public abstract class ReactToRecordingPreparation : MonoBehaviour {
     public PlayAndRecordConsole recordConsole;
     void Start() {
         recordConsole.OnStatusChanged += StatusChangedHandler;
-        // Disabled until the console reports Ready, so Update polls the metronome only during a
+        // Disabled until the console reports Recording, so Update polls the metronome only during a
         // recording session.
         this.enabled = false;
     }
     void StatusChangedHandler() {
-        if (recordConsole.Status == PlayAndRecordConsole.StateType.Ready)
+        if (recordConsole.Status == PlayAndRecordConsole.StateType.Recording)
             RecordingStartHandler();
         if (recordConsole.Status == PlayAndRecordConsole.StateType.None)
             RecordingStopHandler();

@@ -10,6 +10,6 @@ public class SetGlobalTempoOnToggle : GenericUIElementValueHandler
 
     private void SetGlobalTempo()
     {
-        int value = int.Parse(element.Value);
+        Singleton<GlobalTempo>.Instance.Tempo = int.Parse(element.Value);
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Common.Math;
 using Zenject;
 using System.Collections.Generic;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Racso.UI;
+using Torravan.UI;
 using UnityEngine;
 [DefaultExecutionOrder(9913)]
 public abstract class Tutorial : MonoBehaviour
@@ -76,7 +76,7 @@ public abstract class Tutorial : MonoBehaviour
         AudioClip clip = Resources.Load<AudioClip>("TutorialVoices/" + name);
         return clip;
     }
-    protected IEnumerator WaitUntilAnyUIElementChangesValue(IEnumerable<GenericUIElement> elements)
+    protected IEnumerator WaitUntilAnyUIElementChangesValue(params GenericUIElement[] elements)
     {
         List<GenericUIElement> elementsList = elements.ToList();
         // An empty list returns at once; otherwise it ends on the first Value change or a skip.

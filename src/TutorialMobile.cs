@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Torravan.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Util;
 
 public class TutorialMobile : Tutorial
 {

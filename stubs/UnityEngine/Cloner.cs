@@ -65,10 +65,28 @@ namespace UnityEngine
             }
         }
 
+        public static void FillSerializedDefaults(Component component)
+        {
+            for (Type type = component.GetType(); type != null && type != typeof(Behaviour); type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (field.IsInitOnly || field.GetValue(component) != null) continue;
+                    if (!(field.IsPublic || field.GetCustomAttribute<SerializeField>() != null)) continue;
+                    Type t = field.FieldType;
+                    if (t == typeof(string)) field.SetValue(component, string.Empty);
+                    else if (t.IsArray) field.SetValue(component, Array.CreateInstance(t.GetElementType(), 0));
+                    else if ((t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || IsEvent(t)) field.SetValue(component, Activator.CreateInstance(t));
+                }
+            }
+        }
+
+        private static bool IsEvent(Type t) => t.Namespace == "UnityEngine.Events" || t.BaseType?.Namespace == "UnityEngine.Events";
+
         private static bool IsSerialized(FieldInfo field)
         {
             if (field.IsInitOnly || field.IsNotSerialized || typeof(Delegate).IsAssignableFrom(field.FieldType)) return false;
-            if (field.FieldType.Namespace == "UnityEngine.Events" || field.FieldType.BaseType?.Namespace == "UnityEngine.Events") return false;
+            if (IsEvent(field.FieldType)) return false;
             return field.IsPublic || field.GetCustomAttribute<SerializeField>() != null;
         }
 

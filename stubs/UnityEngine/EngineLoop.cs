@@ -157,6 +157,7 @@ namespace UnityEngine
             {
                 var component = (Component)Activator.CreateInstance(type, true);
                 component.gameObject = go;
+                Cloner.FillSerializedDefaults(component);
                 go.components.Add(component);
                 return component;
             }
@@ -284,7 +285,7 @@ namespace UnityEngine
             if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
             for (Type t = type; t != null && t != typeof(Component); t = t.BaseType)
             {
-                found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
                 if (found != null) break;
             }
             methods[(type, name)] = found;

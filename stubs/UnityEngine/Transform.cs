@@ -21,6 +21,17 @@ namespace UnityEngine
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
+        public Transform Find(string path)
+        {
+            Transform found = this;
+            foreach (string part in path.Split('/'))
+            {
+                found = found.children.Find(c => c.name == part);
+                if (found == null) return null;
+            }
+            return found;
+        }
+
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);

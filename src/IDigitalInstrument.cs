@@ -1,0 +1,7 @@
+using System;
+
+public interface IDigitalInstrument
+{
+    event Action<Note> NoteON;
+    event Action<Note> NoteOFF;
+}

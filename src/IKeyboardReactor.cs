@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks components that react to computer keys.
+/// </summary>
+public interface IKeyboardReactor
+{
+}

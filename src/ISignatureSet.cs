@@ -1,0 +1,4 @@
+public interface ISignatureSet
+{
+    Signature Signature { set; }
+}
