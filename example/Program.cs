@@ -38,12 +38,15 @@ public static class Program
         Stopwatch clock = Stopwatch.StartNew();
         for (long frame = 1; ; frame++)
         {
+            // One event between two frames; a tap's release takes a turn of its own.
             if (framesToWait == 0)
             {
-                afterWait?.Invoke();
-                afterWait = null;
-                string line;
-                while (framesToWait == 0 && lines.TryTake(out line))
+                if (afterWait != null)
+                {
+                    afterWait();
+                    afterWait = null;
+                }
+                else if (lines.TryTake(out string line))
                 {
                     if (line.Trim() == "quit") return;
                     try
@@ -55,7 +58,10 @@ public static class Program
                         Console.WriteLine(e.Message);
                     }
                 }
-                if (framesToWait == 0 && lines.IsCompleted && lines.Count == 0) return;
+                else if (lines.IsCompleted)
+                {
+                    return;
+                }
             }
             EngineLoop.Step();
             if (framesToWait > 0) framesToWait--;
@@ -113,7 +119,7 @@ public static class Program
         }
     }
 
-    static string FindResources()
+    public static string FindResources()
     {
         foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
         {

@@ -7,8 +7,8 @@ namespace UnityEngine
     public static partial class EngineLoop
     {
         /// <summary>
-        /// Pointer down, then up, on go's active handlers; then its Button's onClick when the
-        /// Button is enabled and interactable.
+        /// Pointer down on go's active handlers, one frame, then pointer up; then its Button's
+        /// onClick when the Button is enabled and interactable.
         /// </summary>
         public static void Click(GameObject go)
         {
@@ -20,6 +20,7 @@ namespace UnityEngine
                     handler.OnPointerDown(eventData);
                 }
             }
+            Step();
             foreach (IPointerUpHandler handler in go.GetComponents<IPointerUpHandler>())
             {
                 if (EventSystem.IsActive(handler))
