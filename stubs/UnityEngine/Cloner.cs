@@ -85,7 +85,7 @@ namespace UnityEngine
 
         private static bool IsSerialized(FieldInfo field)
         {
-            if (field.IsInitOnly || field.IsNotSerialized || typeof(Delegate).IsAssignableFrom(field.FieldType)) return false;
+            if (field.IsInitOnly || typeof(Delegate).IsAssignableFrom(field.FieldType)) return false;
             if (IsEvent(field.FieldType)) return false;
             return field.IsPublic || field.GetCustomAttribute<SerializeField>() != null;
         }
