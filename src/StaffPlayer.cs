@@ -24,13 +24,7 @@ public class StaffPlayer : MonoBehaviour
         cursorGetter.OnCursorChanged += CursorChangedHandler;
     }
 
-    // Looked up on first use, since a player that starts disabled gets OnEnable before Start.
     private ISynth Synth => synth ?? (synth = FindObjectsOfType<MonoBehaviour>().OfType<ISynth>().FirstOrDefault());
-
-    void OnEnable()
-    {
-        CursorChangedHandler();
-    }
 
     void OnDisable()
     {
@@ -57,8 +51,7 @@ public class StaffPlayer : MonoBehaviour
         if (chord == null)
             return;
 
-        // A note still sounding, as when enabling is followed by a cursor reset to the same place,
-        // is not started twice.
+        // A note still sounding, as when the cursor is set again in place, is not started twice.
         foreach (Note note in chord.notes.Where(note => !soundingNotes.ContainsKey(note)).ToList())
         {
             Synth.NoteON(note);

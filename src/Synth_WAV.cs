@@ -12,6 +12,7 @@ public class Synth_WAV : MonoBehaviour, ISynth
 	}
 	public void NoteON(Note note)
 	{
+		NoteOFF(note);
 		PlayNoteInNewGameObject(note);
 	}
 	public void NoteOFF(Note note)
@@ -44,7 +45,6 @@ public class Synth_WAV : MonoBehaviour, ISynth
 		GameObject gameObject = new GameObject("Note player: " + note);
 		AudioSource audioSource = gameObject.AddComponent<AudioSource>();
 		audioSource.PlayOneShot(GetClipForNote(note), 0.5f);
-		// A NoteON for a note still held throws, as its key remains.
 		activeNotes.Add(note.ToString(), audioSource);
 	}
 	private AudioClip GetClipForNote(Note note)

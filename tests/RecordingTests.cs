@@ -85,10 +85,10 @@ public class RecordingTests
         Host.Tap("q");
         Host.Click("CursorRightButton");
         Host.Tap("e");
-        for (int i = 0; i < 4; i++) Host.Click("CursorRightButton");
         int heard = EngineLoop.HeardSounds.Count;
 
         Host.Tap("space");
+        Assert.Equal(new[] { "C4" }, Host.Sounded().Skip(heard));
         Assert.Equal(PlayAndRecordConsole.StateType.Playing, Desk.Status);
         Assert.Equal("Stop", Host.Get<Image>("PlayButton").sprite.name);
         Assert.True(EngineLoop.RunUntil(() => Desk.Status == PlayAndRecordConsole.StateType.None, 5));
@@ -108,6 +108,25 @@ public class RecordingTests
         Assert.Equal(PlayAndRecordConsole.StateType.None, Desk.Status);
         Assert.InRange(stoppedAt, 1, 14);
         Assert.Equal(stoppedAt, Position);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void KeyPressedDuringPlaybackOfItsNoteSoundsOnceAndLeavesNoPlayer()
+    {
+        Host.Start();
+        Host.Tap("return");
+        Host.Tap("return");
+        Host.Tap("e");
+        int heard = EngineLoop.HeardSounds.Count;
+
+        Host.Tap("space");
+        Host.Tap("e");
+        Assert.True(EngineLoop.RunUntil(() => Desk.Status == PlayAndRecordConsole.StateType.None, 5));
+        EngineLoop.Run(0.5f);
+
+        Assert.Equal(new[] { "E4", "E4" }, Host.Sounded().Skip(heard));
+        Assert.DoesNotContain(EngineLoop.AllObjects, o => o.name.StartsWith("Note player"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
