@@ -15,6 +15,7 @@ public static class Program
 {
     static int framesToWait;
     static Action afterWait;
+    static int soundsPrinted;
 
     public static void Main(string[] args)
     {
@@ -22,8 +23,10 @@ public static class Program
         int resources = Array.IndexOf(args, "--resources");
         EngineLoop.ResourcesFolder = resources >= 0 ? args[resources + 1] : FindResources();
         Application.isMobilePlatform = mobile;
+        if (!mobile) Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop, Environment.SpecialFolderOption.DoNotVerify));
         Scenes.Register();
-        if (mobile) Scenes.BuildMobile(); else Scenes.BuildMain();
+        new GameObject("Loader").AddComponent<SceneLoader>().Play();
+        EngineLoop.Step();
 
         var lines = new BlockingCollection<string>();
         var reader = new Thread(() =>
@@ -64,6 +67,8 @@ public static class Program
                 }
             }
             EngineLoop.Step();
+            for (; soundsPrinted < EngineLoop.HeardSounds.Count; soundsPrinted++)
+                Console.WriteLine("heard " + EngineLoop.HeardSounds[soundsPrinted].clip.name);
             if (framesToWait > 0) framesToWait--;
             int ahead = (int)(frame * 1000 / 60 - clock.ElapsedMilliseconds);
             if (ahead > 0) Thread.Sleep(ahead);
@@ -84,11 +89,17 @@ public static class Program
                 afterWait = () => EngineLoop.Release(rest);
                 break;
             case "click": EngineLoop.Click(Find(rest)); break;
+            case "hold":
+                GameObject held = Find(rest.Substring(0, rest.LastIndexOf(' ')));
+                EngineLoop.PointerDown(held);
+                framesToWait = Frames(rest.Substring(rest.LastIndexOf(' ') + 1));
+                afterWait = () => EngineLoop.PointerUp(held);
+                break;
             case "type":
                 string[] field = rest.Split(' ', 2);
                 EngineLoop.Type(Find(field[0]), field.Length > 1 ? field[1] : "");
                 break;
-            case "wait": framesToWait = Mathf.RoundToInt(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) * 60); break;
+            case "wait": framesToWait = Frames(rest); break;
             case "show":
                 foreach (GameObject go in rest == "" ? EngineLoop.AllObjects.Where(o => o.transform.parent == null && o.activeSelf).ToList() : new[] { Find(rest) }.ToList())
                     Show(go.transform, 0);
@@ -96,6 +107,11 @@ public static class Program
             case "": break;
             default: Console.WriteLine("Unknown input: " + line); break;
         }
+    }
+
+    static int Frames(string seconds)
+    {
+        return Mathf.RoundToInt(float.Parse(seconds, System.Globalization.CultureInfo.InvariantCulture) * 60);
     }
 
     static GameObject Find(string name)
@@ -112,6 +128,8 @@ public static class Program
         if (text != null) line += " \"" + text.text + "\"";
         InputField field = t.GetComponent<InputField>();
         if (field != null) line += " [" + field.text + "]";
+        Image image = t.GetComponent<Image>();
+        if (image != null && image.sprite != null) line += " <" + image.sprite.name + ">";
         Console.WriteLine(line);
         foreach (Transform child in t)
         {

@@ -79,7 +79,9 @@ public abstract class Tutorial : MonoBehaviour
     protected IEnumerator WaitUntilAnyUIElementChangesValue(params GenericUIElement[] elements)
     {
         List<GenericUIElement> elementsList = elements.ToList();
-        // An empty list returns at once; otherwise it ends on the first Value change or a skip.
+        // An empty list or a skip returns at once, before any Value is read; otherwise it ends on
+        // the first Value change or a skip.
+        if (IsSkipping) yield break;
         List<string> initialValues = elements.Select(e => e.Value).ToList();
         while (elementsList.Count > 0 && !IsSkipping)
         {

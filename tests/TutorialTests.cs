@@ -41,6 +41,18 @@ public class TutorialTests
         Host.Click("C4");
         EngineLoop.Step();
         AssertPointerOver("OctaveButton");
+        Host.Click("OctaveButton");
+        EngineLoop.Step();
+        Host.Click("C4");
+        EngineLoop.Step();
+        AssertPointerOver("ControlTypePanel");
+        Host.Click("SwitchControlsButton");
+        EngineLoop.Step();
+        Assert.Contains("Vdp_ Int Piano_Audio nuevo 7", Host.Sounded());
+        Assert.DoesNotContain("VdP M12 Int Piano 7", Host.Sounded());
+        Host.Click("SwitchControlsButton");
+        EngineLoop.Step();
+        AssertPointerOver("MetronomeToggle");
 
         Host.Click("SkipTutorial");
         EngineLoop.Step();
@@ -74,8 +86,7 @@ public class TutorialTests
         AssertPointerOver("MetronomeToggle");
 
         Host.Click("SkipTutorial");
-        EngineLoop.Step();
-        Assert.True(Gone("Tutorial"));
+        Assert.True(EngineLoop.RunUntil(() => Gone("Tutorial"), 1));
         Assert.NotNull(Host.Find("RecordButton"));
         Assert.Empty(EngineLoop.Exceptions);
     }

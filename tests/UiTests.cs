@@ -82,6 +82,13 @@ public class UiTests
         Assert.Empty(EngineLoop.Exceptions);
     }
 
+    private static float Edge(string key, int corner)
+    {
+        var corners = new Vector3[4];
+        ((RectTransform)Host.Find(key).transform).GetWorldCorners(corners);
+        return corners[corner].x;
+    }
+
     [Fact]
     public void MobileKeyboardZoomsAndScrolls()
     {
@@ -94,10 +101,12 @@ public class UiTests
         Assert.Equal(10f / 17, Host.Find("KeyboardSliderHandle").transform.localScale.x, 3);
         float half = keyboard.anchoredPosition.x;
         Assert.True(half > 0);
+        Assert.Equal((-340, 340), (Edge("C3", 0), Edge("E4", 2)));
         slider.value = 17;
         EngineLoop.Step(2);
         Assert.Equal(8, slider.value);
         Assert.Equal(-half, keyboard.anchoredPosition.x, 2);
+        Assert.Equal((-340, 340), (Edge("C4", 0), Edge("E5", 2)));
         Host.Type("NotesToShowField", "17");
         EngineLoop.Step(2);
         Assert.Equal(1, keyboard.localScale.x, 3);

@@ -7,11 +7,23 @@ namespace UnityEngine
     public static partial class EngineLoop
     {
         /// <summary>
-        /// Pointer down on go's active handlers, one frame, then pointer up; then its Button's
-        /// onClick when the Button is enabled and interactable.
+        /// Pointer down, one frame, then pointer up.
         /// </summary>
         public static void Click(GameObject go)
         {
+            PointerDown(go);
+            Step();
+            PointerUp(go);
+        }
+
+        /// <summary>
+        /// Selects go when it is an interactable InputField and clears the selection otherwise;
+        /// then pointer down on go's active handlers.
+        /// </summary>
+        public static void PointerDown(GameObject go)
+        {
+            InputField field = go.GetComponent<InputField>();
+            EventSystem.current.SetSelectedGameObject(field != null && field.interactable ? go : null);
             PointerEventData eventData = new PointerEventData(EventSystem.current);
             foreach (IPointerDownHandler handler in go.GetComponents<IPointerDownHandler>())
             {
@@ -20,7 +32,15 @@ namespace UnityEngine
                     handler.OnPointerDown(eventData);
                 }
             }
-            Step();
+        }
+
+        /// <summary>
+        /// Pointer up on go's active handlers; then its Button's onClick when the Button is
+        /// enabled and interactable.
+        /// </summary>
+        public static void PointerUp(GameObject go)
+        {
+            PointerEventData eventData = new PointerEventData(EventSystem.current);
             foreach (IPointerUpHandler handler in go.GetComponents<IPointerUpHandler>())
             {
                 if (EventSystem.IsActive(handler))
@@ -36,11 +56,18 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Selects go's InputField, sets its text, ends the edit and, if the field is still
-        /// selected, clears the selection. A field that is not interactable takes no text.
+        /// Sets the value of go's Slider; or selects go's InputField, sets its text, ends the edit
+        /// and, if the field is still selected, clears the selection. A field that is not
+        /// interactable takes no text.
         /// </summary>
         public static void Type(GameObject go, string text)
         {
+            Slider slider = go.GetComponent<Slider>();
+            if (slider != null)
+            {
+                slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+                return;
+            }
             InputField field = go.GetComponent<InputField>();
             if (!field.interactable)
             {
