@@ -90,9 +90,10 @@ public static class Program
                 break;
             case "click": EngineLoop.Click(Find(rest)); break;
             case "hold":
-                GameObject held = Find(rest.Substring(0, rest.LastIndexOf(' ')));
+                int space = rest.LastIndexOf(' ');
+                GameObject held = Find(rest.Substring(0, space));
                 EngineLoop.PointerDown(held);
-                framesToWait = Frames(rest.Substring(rest.LastIndexOf(' ') + 1));
+                framesToWait = Frames(rest.Substring(space + 1));
                 afterWait = () => EngineLoop.PointerUp(held);
                 break;
             case "type":
