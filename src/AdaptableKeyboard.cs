@@ -49,9 +49,9 @@ public class AdaptableKeyboard : MonoBehaviour
 
     private void SetPosition()
     {
-        // Width gained by zooming, split evenly. normalizedPosition 0 shifts right by half of it
-        // and 1 shifts left by half.
-        float hidedWidth = GetWorldWidth() - initialWidth;
+        // Width gained by zooming, in the parent's units, split evenly. normalizedPosition 0 shifts
+        // right by half of it and 1 shifts left by half.
+        float hidedWidth = (GetWorldWidth() - initialWidth) / rect.parent.lossyScale.x;
         float halfHidedWidth = hidedWidth / 2;
 
 

@@ -27,8 +27,9 @@ public abstract class DoSomethingWithButtonPress : DoSomethingWithPress, IPointe
 
     private void OnDisable()
     {
-        // Clears the pressed state so a release missed while disabled does not leave it stuck
-        // down.
+        // Clears the pressed state and the delay, so a release missed while disabled leaves it
+        // neither stuck down nor repeating faster.
         pointerIsDown = false;
+        TriggerResetInput();
     }
 }

@@ -35,9 +35,8 @@ public class ModifyChordLength : MonoBehaviour {
         // Clamped at both ends, so a step past 1 or 16 gives the same length again.
         var nextChordLength = GetNextValidChordLength(blockM, chord.length, diff);
 
-        // The measure is taken from the block's last position, not the chord's, so a chord may
-        // reach into that last measure.
-        var measureInfo = blockM.GetMeasureInfoForPosition(blockM.GetLastPosition());
+        // The chord's own measure, so a chord never reaches past its measure's end.
+        var measureInfo = blockM.GetMeasureInfoForPosition(position);
 
         // Refuses a length that would run into a later chord or past the end of that measure.
         if (blockM.WillOverlapWithCurrentChords(position, nextChordLength) || (position + nextChordLength - 1 > measureInfo.lastPosition))

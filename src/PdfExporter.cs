@@ -184,8 +184,8 @@ public class ExportSheetFile
             for (; pageImagesIndex < imagesPerPage && imagesWrote < images.Count; imagesWrote++, pageImagesIndex++)
             {
                 int drawWidth = Mathf.RoundToInt(page.width * 0.9f);
-                // Integer division truncates before rounding: an 816x127 image gives 95.
-                int drawHeight = Mathf.RoundToInt(612 * images[imagesWrote].height / images[imagesWrote].width);
+                // Integer division truncates before rounding: an 816x127 image drawn 551 wide gives 85.
+                int drawHeight = Mathf.RoundToInt(drawWidth * images[imagesWrote].height / images[imagesWrote].width);
                 int xPosition = GetImageXPosition(drawWidth, page.width);
                 int yPosition = GetImageYPosition(pageImagesIndex, marginTop, marginBottom, drawHeight, page.height);
                 
@@ -197,6 +197,10 @@ public class ExportSheetFile
             page.addParagraph("Partitura generada por el Piano Digital de Sonata Libre, Estrategia de apoyo a la formación musical.\nConoce más en www.sonatalibre.example.", 
                 0, 48, sharpPDF.Enumerators.predefinedFont.tiTimesBold, 10, page.width, 14, sharpPDF.Enumerators.predefinedAlignment.paCenter, sharpPDF.Enumerators.predefinedColor.Gray);
         }
+
+        // Every image is encoded by now, so the captured textures are released.
+        foreach (Texture2D image in images)
+            UnityEngine.Object.Destroy(image);
 
         // Exceptions from here reach ExportRoutine's catch.
         document.createPDF(filename);

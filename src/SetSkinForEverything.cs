@@ -17,6 +17,11 @@ public class SetSkinForEverything : MonoBehaviour {
         UpdateSkin();
     }
 
+    void OnDestroy() {
+        if (skinHandler != null)
+            skinHandler.OnSkinChanged -= UpdateSkin;
+    }
+
     void UpdateSkin() {
         // A null or empty skin name restores every stored original.
         if (skinHandler.Skin == string.Empty || skinHandler.Skin == null)

@@ -17,6 +17,11 @@ public class TestSkin : MonoBehaviour
         skinHandler.OnSkinChanged += UpdateSkin;
         UpdateSkin();
     }
+    private void OnDestroy()
+    {
+        if (skinHandler != null)
+            skinHandler.OnSkinChanged -= UpdateSkin;
+    }
     private void UpdateSkin()
     {
         // Null or empty skin restores the sprite captured at Start.

@@ -72,10 +72,12 @@ public class TutorialDesktop : Tutorial {
 
         // Stop any sound being recorded or played
         PlayAndRecordConsole console = FindObjectOfType<PlayAndRecordConsole>();
-        // FindObjectOfType returns null if no PlayAndRecordConsole is active, and these calls
-        // would then throw during teardown.
-        console.StopPlaying();
-        console.StopRecording();
+        // FindObjectOfType returns null if no PlayAndRecordConsole is active; then nothing is
+        // playing or recording.
+        if (console != null) {
+            console.StopPlaying();
+            console.StopRecording();
+        }
 
         Destroy(gameObject); // Destroy the game object at the end of the tutorial, since it's no longer necessary.
     }
@@ -444,6 +446,7 @@ public class TutorialDesktop : Tutorial {
     protected virtual void ShowUIElements() {
         // UI
         allUIElements.ForEach(e => e.SetActive(true));
+        uiBorrar.gameObject.SetActive(true);
 
         // Services
         FindObjectsOfType<AddNotesOnEmptySpaces>().ToList().ForEach(comp => comp.enabled = true);

@@ -91,11 +91,14 @@ public class TutorialMobile : Tutorial
         // Set first so any wait still running stops blocking before the UI is restored.
         IsSkipping = true;
         ShowUIElements();
-        // Both stop calls run even if nothing is playing or recording; this assumes a console
-        // exists in the scene.
+        // Both stop calls run even if nothing is playing or recording; with no active console
+        // there is nothing to stop.
         PlayAndRecordConsole console = FindObjectOfType<PlayAndRecordConsole>();
-        console.StopPlaying();
-        console.StopRecording();
+        if (console != null)
+        {
+            console.StopPlaying();
+            console.StopRecording();
+        }
         Destroy(gameObject);
     }
 
@@ -372,6 +375,7 @@ public class TutorialMobile : Tutorial
     protected virtual void ShowUIElements()
     {
         allUIElements.ForEach(e => e.SetActive(true));
+        uiBorrar.gameObject.SetActive(true);
         FindObjectsOfType<AddNotesOnEmptySpaces>().ToList().ForEach(comp => comp.enabled = true);
         ActualizarMostradoDeFlechas(uiPanelMetronomo);
         ActualizarMostradoDeFlechas(uiPanelTempo);

@@ -4,9 +4,14 @@ public class UseGlobalSignature : TorravanInstaller
 {
     private void Start()
     {
-        // No initial pull here, unlike tempo, so the signature is applied only after the first
-        // change.
         SignatureHandler.OnSignatureChange += UpdateValue;
+        // Pulled once at start so components get the current signature before any change.
+        UpdateValue();
+    }
+
+    private void OnDestroy()
+    {
+        SignatureHandler.OnSignatureChange -= UpdateValue;
     }
 
     /// <remarks>Update pull based en lugar de push para que tenga el mismo comportamiento que la tempo, 

@@ -9,6 +9,11 @@ public class UseGlobalTempo : TorravanInstaller
         UpdateValue();
     }
 
+    private void OnDestroy()
+    {
+        TempoHandler.OnTempoChanged -= UpdateValue;
+    }
+
     /// <remarks>Update pull based en lugar de push para que tenga el mismo comportamiento que la tempo, 
     /// donde el script lo viene a buscar el script ticker.</remarks>
     private void UpdateValue()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -53,16 +54,21 @@ public class ExportTests
         return Host.Find("PDFOkScreen") != null ? Host.Text("PDFPathText") : null;
     }
 
-    private static string PdfText(string path)
+    private static List<string> Streams(string path)
     {
         byte[] bytes = File.ReadAllBytes(path);
         string pdf = Encoding.Latin1.GetString(bytes);
-        var streams = Regex.Matches(pdf, @"<<([^>]*FlateDecode[^>]*)>>\s*stream\r?\n").Select(m =>
+        return Regex.Matches(pdf, @"<<([^>]*FlateDecode[^>]*)>>\s*stream\r?\n").Select(m =>
         {
             int length = int.Parse(Regex.Match(m.Groups[1].Value, @"/Length (\d+)").Groups[1].Value);
             using var inflated = new StreamReader(new ZLibStream(new MemoryStream(bytes, m.Index + m.Length, length), CompressionMode.Decompress), Encoding.Latin1);
             return inflated.ReadToEnd();
         }).ToList();
+    }
+
+    private static string PdfText(string path)
+    {
+        var streams = Streams(path);
         var glyphs = streams.SelectMany(s => Regex.Matches(s, @"<(\w{4})><\1><(\w{4})>")).ToDictionary(m => m.Groups[1].Value, m => (char)Convert.ToInt32(m.Groups[2].Value, 16));
         return string.Concat(streams.SelectMany(s => Regex.Matches(s, @"<([\w\s]+)> Tj")).Select(m =>
             string.Concat(Regex.Matches(m.Groups[1].Value, @"\w{4}").Select(g => glyphs[g.Value])) + "\n"));
@@ -132,6 +138,10 @@ public class ExportTests
         string bytes = Encoding.Latin1.GetString(File.ReadAllBytes(path));
         Assert.StartsWith("%PDF", bytes);
         Assert.Equal(5, Regex.Matches(bytes, @"/Subtype\s*/Image").Count);
+        Match image = Regex.Match(bytes, @"/Width (\d+)\s*/Height (\d+)");
+        var draws = Streams(path).SelectMany(s => Regex.Matches(s, @"q (\d+) 0 0 (\d+) \S+ \S+ cm /I")).ToList();
+        Assert.Equal(5, draws.Count);
+        Assert.All(draws, draw => Assert.Equal(int.Parse(draw.Groups[1].Value) * int.Parse(image.Groups[2].Value) / int.Parse(image.Groups[1].Value), int.Parse(draw.Groups[2].Value)));
         string text = PdfText(path);
         Assert.StartsWith("Sonata\nAna\nPartitura generada por el Piano Digital", text);
         Assert.Equal(2, Regex.Matches(text, "Partitura generada").Count);

@@ -79,6 +79,13 @@ public class StaffTests
         Host.Click("UnselectButton");
         Assert.Null(Host.Find("ChordEditPanel"));
         Assert.Null(Host.Get<SelectionManager>("Console").selectedObject);
+
+        Host.Staff.SetNote(0, 14, C4);
+        Host.Staff.SetBlockLastEmptyPosition(0, 20);
+        Host.Click("14: C4");
+        Host.Click("LengthenButton");
+        Host.Click("LengthenButton");
+        Assert.Equal(2, Chord(14).length);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -107,6 +114,11 @@ public class StaffTests
         Assert.Equal("100", Host.Text("TempoField"));
         Move("right", 1);
         Assert.Equal("80", Host.Text("TempoField"));
+
+        var shown = Host.Get<UnityEngine.UI.Text>("NewBlockTempoText");
+        Object.DestroyImmediate(Host.Find("NewBlockInfo"));
+        Host.Type("TempoField", "90");
+        Assert.Equal("80 bpm", shown.text);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -131,6 +143,11 @@ public class StaffTests
         Move("left", 1);
         Assert.Equal("6", Host.Text("SignatureUpperText"));
         Assert.Equal("8", Host.Text("SignatureLowerText"));
+
+        var shown = Host.Get<UnityEngine.UI.Text>("NewBlockSignatureText");
+        Object.DestroyImmediate(Host.Find("NewBlockInfo"));
+        Move("right", 1);
+        Assert.Equal("6/8", shown.text);
         Assert.Empty(EngineLoop.Exceptions);
     }
 

@@ -53,11 +53,21 @@ public class TutorialTests
         Host.Click("SwitchControlsButton");
         EngineLoop.Step();
         AssertPointerOver("MetronomeToggle");
+        Host.Click("MetronomeToggle");
+        EngineLoop.Step();
+        Host.Type("TempoField", "100");
+        Assert.True(EngineLoop.RunUntil(() => Host.Sounded().Contains("VdP M12 Int Piano 18"), 1));
+        Host.Click("0: E4");
+        EngineLoop.Step();
+        AssertPointerOver("LengthenButton");
+        Assert.Null(Host.Find("ShortenButton"));
 
-        Host.Click("SkipTutorial");
+        Host.Find("Tutorial").SetActive(false);
         EngineLoop.Step();
         Assert.True(Gone("Tutorial"));
         Assert.NotNull(Host.Find("RecordButton"));
+        Host.Click("8: E4");
+        Assert.NotNull(Host.Find("ShortenButton"));
 
         Reload();
         Assert.True(Gone("Tutorial"));
@@ -67,6 +77,8 @@ public class TutorialTests
         Host.Click("ResetTutorialButton");
         Reload();
         AssertPointerOver("C4");
+        Host.Click("SkipTutorial");
+        Assert.True(EngineLoop.RunUntil(() => Gone("Tutorial"), 1));
         Assert.Empty(EngineLoop.Exceptions);
     }
 

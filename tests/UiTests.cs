@@ -69,6 +69,11 @@ public class UiTests
         Assert.Equal("", skin.Skin);
         Assert.Same(whiteSprite, white.sprite);
         Assert.Empty(EngineLoop.Exceptions);
+
+        Host.Click("SkinButton");
+        Object.DestroyImmediate(Host.Find("Canvas"));
+        skin.Skin = "";
+        Assert.Same(Resources.Load<Sprite>("skins/solar/WhiteKey"), white.sprite);
     }
 
     [Fact]
@@ -112,6 +117,34 @@ public class UiTests
         Assert.Equal(1, keyboard.localScale.x, 3);
         Assert.Equal(0, keyboard.anchoredPosition.x, 2);
         Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void ZoomedKeyboardKeepsItsFirstKeyUnderAScaledCanvas()
+    {
+        Host.Start();
+        GameObject canvas = Inactive("ScaledCanvas");
+        canvas.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+        var keyboard = new GameObject("Keys", typeof(RectTransform));
+        keyboard.transform.SetParent(canvas.transform, false);
+        foreach (float x in new[] { -100f, 0f })
+        {
+            var key = (RectTransform)new GameObject("Key", typeof(RectTransform)).transform;
+            key.SetParent(keyboard.transform, false);
+            key.sizeDelta = new Vector2(100, 40);
+            key.anchoredPosition = new Vector2(x, 0);
+        }
+        var adaptable = keyboard.AddComponent<AdaptableKeyboard>();
+        adaptable.numberOfWhiteNotes = 2;
+        adaptable.numberOfNotesToShow = 1;
+        adaptable.firstWhiteNote = (RectTransform)keyboard.transform.GetChild(0);
+        adaptable.lastWhiteNote = (RectTransform)keyboard.transform.GetChild(1);
+        canvas.SetActive(true);
+        EngineLoop.Step();
+
+        var corners = new Vector3[4];
+        adaptable.firstWhiteNote.GetWorldCorners(corners);
+        Assert.Equal(-50, corners[0].x, 3);
     }
 
     [Fact]

@@ -53,6 +53,8 @@ namespace UnityEngine
             set { localPosition = parent == null ? value : parent.InverseTransformPoint(value); }
         }
 
+        public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
+
         public Quaternion rotation
         {
             get { return parent == null ? localRotation : parent.rotation * localRotation; }
