@@ -5,10 +5,10 @@ internal class AudioClipLoaderCache : AudioClipLoader
 	private Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
 	private void Start()
 	{
-		IEnumerable<PlayableNote> enumerable = Object.FindObjectsOfType<PlayableNote>();
-		foreach (PlayableNote item in enumerable)
+		IEnumerable<PlayableNote> notes = Object.FindObjectsOfType<PlayableNote>();
+		foreach (PlayableNote note in notes)
 		{
-			clips[item.Note.ToString()] = Resources.Load<AudioClip>("WAV/" + item.Note.ToString());
+			clips[note.Note.ToString()] = Resources.Load<AudioClip>("WAV/" + note.Note.ToString());
 		}
 	}
 	/// <summary>

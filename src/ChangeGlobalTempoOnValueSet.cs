@@ -23,8 +23,8 @@ public class ChangeGlobalTempoOnValueSet : MonoBehaviour
     {
         try
         {
-            int left = int.Parse(newValue);
-            TempoHandler.Tempo = left;
+            int tempo = int.Parse(newValue);
+            TempoHandler.Tempo = tempo;
         }
         catch
         {

@@ -45,9 +45,9 @@ public class DeactivatePianoKeysOnEdit : InputField
 
     private void SetAllKeyboardNotesEnabled(bool value)
     {
-        foreach (var item in Object.FindObjectsOfType<PlayNoteWithKeyboard>())
+        foreach (var key in Object.FindObjectsOfType<PlayNoteWithKeyboard>())
         {
-            item.enabled = value;
+            key.enabled = value;
         }
     }
 

@@ -66,9 +66,9 @@ public class ExporterWAV : MonoBehaviour
 
         // Piano keys stay disabled while the blocking screen is up, so no notes can be played
         // during the capture.
-        foreach (var item in Object.FindObjectsOfType<PlayNoteWithKeyboard>())
+        foreach (var key in Object.FindObjectsOfType<PlayNoteWithKeyboard>())
         {
-            item.enabled = enableNotes;
+            key.enabled = enableNotes;
         }
     }
 

@@ -6,10 +6,10 @@ public class SetGlobalInstrumentFromUI : GenericUIElementValueHandler
 {
     protected override void OnStartAndChange()
     {
-        foreach (var item in Object.FindObjectsOfType<MonoBehaviour>().OfType<IInstrumentSetHandler>())
+        foreach (var handler in Object.FindObjectsOfType<MonoBehaviour>().OfType<IInstrumentSetHandler>())
         {
             // The UI numbers instruments from 1, while the handlers take a zero-based index.
-            item.SetInstrument(int.Parse(element.Value) - 1);
+            handler.SetInstrument(int.Parse(element.Value) - 1);
         }
     }
 }

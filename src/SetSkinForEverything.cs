@@ -56,9 +56,9 @@ public class SetSkinForEverything : MonoBehaviour {
     }
 
     Sprite GetSkinSpriteForImage(string skin, Image image) {
-        string asssetName =  "skins/" + skin + "/" + GetSpriteNameForImage(image);
+        string assetName =  "skins/" + skin + "/" + GetSpriteNameForImage(image);
 
-        return Resources.Load<Sprite>(asssetName);
+        return Resources.Load<Sprite>(assetName);
     }
 
     string GetSpriteNameForImage(Image image) {

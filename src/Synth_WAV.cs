@@ -27,14 +27,14 @@ public class Synth_WAV : MonoBehaviour, ISynth
 		AudioSource source = activeNotes[note.ToString()];
 		// Removed before fading, so the same note can start again during the fade.
 		activeNotes.Remove(note.ToString());
-		float initivalVolume = source.volume;
+		float initialVolume = source.volume;
 		// Real time keeps the fade running when timeScale is zero.
 		float initialTime = Time.realtimeSinceStartup;
 		while (Time.realtimeSinceStartup < initialTime + fadeOutTime)
 		{
 			// With fadeOutTime 0.2, 0.1 s elapsed gives t 0.5: half the starting volume.
 			float t = (Time.realtimeSinceStartup - initialTime) / fadeOutTime;
-			source.volume = Mathf.Lerp(initivalVolume, 0f, t);
+			source.volume = Mathf.Lerp(initialVolume, 0f, t);
 			yield return null;
 		}
 		source.Stop();
@@ -42,8 +42,8 @@ public class Synth_WAV : MonoBehaviour, ISynth
 	}
 	private void PlayNoteInNewGameObject(Note note)
 	{
-		GameObject gameObject = new GameObject("Note player: " + note);
-		AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+		GameObject notePlayer = new GameObject("Note player: " + note);
+		AudioSource audioSource = notePlayer.AddComponent<AudioSource>();
 		audioSource.PlayOneShot(GetClipForNote(note), 0.5f);
 		activeNotes.Add(note.ToString(), audioSource);
 	}

@@ -8,10 +8,10 @@ public class ToggleIActivables : GenericUIElementValueHandler
 
     protected override void OnStartAndChange()
     {
-        foreach (Behaviour i in Components)
+        foreach (Behaviour component in Components)
         {
             // Expects text that bool.Parse accepts, such as "true". Any other text throws.
-            i.enabled = bool.Parse(element.Value);
+            component.enabled = bool.Parse(element.Value);
         }
     }
 }

@@ -321,8 +321,8 @@ public class TutorialDesktop : Tutorial {
     protected IEnumerator NavegarPentagrama() {
         // Activate the pentagram navigation controls
         uiPanelNavegarPentagrama.gameObject.SetActive(true);
-        var tempo = FindObjectOfType<PlayAndRecordConsole>();
-        StaffCursorHandler cursorHandler = tempo.GetComponentInChildren<StaffCursorHandler>();
+        var console = FindObjectOfType<PlayAndRecordConsole>();
+        StaffCursorHandler cursorHandler = console.GetComponentInChildren<StaffCursorHandler>();
         StaffCursor initialCursor = cursorHandler.CurrentCursor;
         ShowCursorOver(uiBotonNavegarPentagrama);
 

@@ -19,10 +19,10 @@ public class UseGlobalSignature : TorravanInstaller
     private void UpdateValue()
     {
         // Looked up on each change, so set components added later still get updated.
-        ISignatureSet[] updatableSigantureObjects = GetComponents<ISignatureSet>();
-        foreach (ISignatureSet updatableSigantureObject in updatableSigantureObjects)
+        ISignatureSet[] updatableSignatureObjects = GetComponents<ISignatureSet>();
+        foreach (ISignatureSet updatableSignatureObject in updatableSignatureObjects)
         {
-            updatableSigantureObject.Signature = SignatureHandler.Signature;
+            updatableSignatureObject.Signature = SignatureHandler.Signature;
         }
     }
 
