@@ -35,7 +35,6 @@ public class AdaptedPulseGenerator : PulseGenerator
 
     private void SetTimeToAdvanceCursor()
     {
-        Block block = CursorBlock;
         timeToAdvanceCursor += CurrentPositionDuration();
     }
 

@@ -24,9 +24,8 @@ public class AddNotesOnEmptySpaces : MonoBehaviour
             return;
         }
 
-        int blockIndex;
         StaffCursor cursor = cursorGetter.CurrentCursor;
-        blockIndex = cursor.Block;
+        int blockIndex = cursor.Block;
 
         // A cursor past the last block writes nothing.
         if (staff.blocks.Count <= blockIndex)

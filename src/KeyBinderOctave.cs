@@ -84,7 +84,7 @@ public class KeyBinderOctave : MonoBehaviour, IKeyBinder
 
     private string GetKeyForNote(Note note)
     {
-        int index = (int)note.name + (note.octave - CurrentOctave) * 12;
+        int index = (int)note.name + (note.octave - CurrentOctave) * Note.NOTES_PER_OCTAVE;
         if (index < 0 || index >= keys.Length) return string.Empty;
         return keys.Substring(index, 1);
     }

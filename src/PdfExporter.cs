@@ -116,7 +116,6 @@ public class PDFExporter : MonoBehaviour
 
     private void CaptureAndAddToFile()
     {
-        Camera main = Camera.main;
         Vector3[] corners = new Vector3[4];
         sizeReference.GetWorldCorners(corners);
         Vector3 bottomLeft = corners[0];
@@ -152,7 +151,6 @@ public class ExportSheetFile
     public void Write(string filename, string songName, string authorName)
     {
         //Variables de generación
-        int imagesPerPage = 5;
         int imagesWrote = 0;
         int marginTop = 50;
         int marginBottom = 50;

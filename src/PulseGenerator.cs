@@ -10,8 +10,7 @@ public class PulseGenerator : MonoBehaviour
         foreach (Component simpleTickable in TickablesToNotify)
         {
             // Every listed component must implement ITickable, or this cast throws.
-            ITickable t = (ITickable)simpleTickable;
-            t.Tick();
+            ((ITickable)simpleTickable).Tick();
         }
     }
 }
