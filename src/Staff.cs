@@ -25,11 +25,11 @@ public class Staff : MonoBehaviour {
     public int minNote = 16;
 
     public Block AddBlock(Signature signature, int tempo) {
-        var newBlock = new Block(signature, tempo, minNote);
-        blocks.Add(newBlock);
+        var newBlockM = new Block(signature, tempo, minNote);
+        blocks.Add(newBlockM);
         // The index passed is that of the new block, the last in the list.
         OnBlockAdded.SafeInvoke(blocks.Count - 1);
-        return newBlock;
+        return newBlockM;
     }
 
 
